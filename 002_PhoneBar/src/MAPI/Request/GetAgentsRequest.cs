@@ -1,0 +1,6 @@
+namespace PhoneBar.MAPI.Request
+{
+    public class GetAgentsRequest : BaseRequest
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using PhoneBar.MAPI.Models;
+
+namespace PhoneBar.MAPI.Response
+{
+    public class GetAgentsResponse<T> : MotionApiListBaseResponse<T>
+    {
+    }
+}

@@ -1,0 +1,54 @@
+namespace PhoneBar.MAPI.Shuttle.Models
+{
+    public class ShUser
+    {
+        public int id { get; set; }
+        public string name { get; set; }
+        public string email { get; set; }
+        public string fullname { get; set; }
+        public string userpic { get; set; }
+        public int accountcode { get; set; }
+        public bool online { get; set; }
+        public bool phoneBarAutoAnswer { get; set; }
+        public bool phoneBarEnableSettings { get; set; }
+        public bool phoneBarUnconditional { get; set; }
+        public bool phoneBarNoReply { get; set; }
+        public bool phoneBarBusy { get; set; }
+        public string phoneBarUnconditionalNumber { get; set; }
+        public string phoneBarNoReplyNumber { get; set; }
+        public string phoneBarBusyNumber { get; set; }
+        public bool phoneBarRemoteControl { get; set; }
+        public string phoneBarRemoteControlPort { get; set; }
+        public int phoneBarListenPort { get; set; }
+        public int phoneBarExpires { get; set; }
+        public bool phoneBarEnableRecording { get; set; }
+        public bool phoneBarShowOmniDesktop { get; set; }
+        public bool phoneBarRingInUse { get; set; }
+        public bool phonebarEnableDtmfTone { get; set; }
+        public int phonebarAutoAnswerDelay { get; set; }
+        public bool voicePause { get; set; }
+        public bool chatPause { get; set; }
+        public bool mailPause { get; set; }
+        public bool faxPause { get; set; }
+        public bool smsPause { get; set; }
+        public bool openchannelPause { get; set; }
+        public string pauseType { get; set; }
+        public bool loginInPause { get; set; }
+        public string createdAt { get; set; }
+        public string updatedAt { get; set; }
+        public bool phoneBarDnd { get; set; }
+        public bool unansweredCallBadgeVisibileOption { get; set; }
+        public string[] transport { get; set; }
+        public bool allowmessenger { get; set; }
+
+        public bool Equals(ShUser other)
+        {
+            if (other == null)
+            {
+                return false;
+            }
+
+            return this.id == other.id;
+        }
+    }
+}

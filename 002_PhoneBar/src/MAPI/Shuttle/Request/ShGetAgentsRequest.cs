@@ -1,0 +1,25 @@
+using PhoneBar.MAPI.Helpers;
+using PhoneBar.MAPI.Request;
+
+namespace PhoneBar.MAPI.Shuttle.Request
+{
+    public class ShGetAgentsRequest : BaseRequest
+    {
+        public ShGetAgentsRequest()
+        {
+
+        }
+
+        public static explicit operator ShGetAgentsRequest(GetAgentsRequest i)
+        {
+            if (i == null)
+            {
+                return null;
+            }
+
+            var ret = new ShGetAgentsRequest();
+
+            return ret;
+        }                
+    }
+}

@@ -1,0 +1,26 @@
+using PhoneBar.MAPI.Helpers;
+using PhoneBar.MAPI.Request;
+
+namespace PhoneBar.MAPI.Shuttle.Request
+{
+    public class ShLogoutRequest : BaseRequest
+    {
+        [RestParameter("id")]
+        public int IdUser { get; set; }
+
+        public static explicit operator ShLogoutRequest(LogoutRequest i)
+        {
+            if (i == null)
+            {
+                return null;
+            }
+
+            var ret = new ShLogoutRequest()
+            {
+                IdUser = i.IdUser
+            };
+
+            return ret;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using PhoneBar.MAPI.Response;
+using PhoneBar.MAPI.Shuttle.Models;
+
+namespace PhoneBar.MAPI.Shuttle.Response
+{
+    public class ShAuthLocalResponse : MotionApiBaseResponse<ShUser>
+    {
+    }
+}

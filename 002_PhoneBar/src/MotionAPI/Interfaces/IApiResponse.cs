@@ -1,0 +1,7 @@
+namespace PhoneBar.MotionAPI.Interfaces
+{
+    public interface IApiResponseBase
+    {
+        Response.ResponseResult Result { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace PhoneBar.Model
+{
+    public class NotFoundVoiceChannelException : Exception
+    {
+        public NotFoundVoiceChannelException() {}
+    }
+}

@@ -1,0 +1,9 @@
+namespace PhoneBar.Model
+{
+    public class ScreenRecordingMessage
+    {
+        public ScreenRecordingActionEnum action { get; set; }
+        public string username { get; set; }
+        public int userId { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace PhoneBar.Model
+{
+    public class ServerMotionVersionException : Exception
+    {
+        public ServerMotionVersionException()
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using Newtonsoft.Json;
+using PhoneBar.Utils;
+
+namespace PhoneBar.MotionAPI.Request
+{
+    public abstract class BaseRequest
+    {
+        protected BaseRequest()
+        {
+        }
+    }
+}

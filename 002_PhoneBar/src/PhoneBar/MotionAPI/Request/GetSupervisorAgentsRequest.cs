@@ -1,0 +1,6 @@
+namespace PhoneBar.MotionAPI.Request
+{
+    public class GetAgentsRequest : BaseRequest
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace PhoneBar.MotionAPI.Request
+{
+    public class GetUserQueuesRequest
+    {
+        public string Channel { get; set; }
+    }
+}

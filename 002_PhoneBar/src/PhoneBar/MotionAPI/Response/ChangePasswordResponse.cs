@@ -1,0 +1,6 @@
+namespace PhoneBar.MotionAPI.Response
+{
+    public class ChangePasswordResponse : MotionApiBaseResponseResponse<bool>
+    {
+    }
+}

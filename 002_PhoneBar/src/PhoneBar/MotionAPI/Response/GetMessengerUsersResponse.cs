@@ -1,0 +1,8 @@
+using Newtonsoft.Json;
+
+namespace PhoneBar.MotionAPI.Response
+{
+    public class GetMessengerUsersResponse : MotionApiListBaseResponse<PhoneBar.Model.MessageUser>
+    {
+    }
+}

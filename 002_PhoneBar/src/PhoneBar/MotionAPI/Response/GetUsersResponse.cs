@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using PhoneBar.Model;
+
+namespace PhoneBar.MotionAPI.Response
+{
+    public class GetUsersResponse : MotionApiListBaseResponse<User>
+    {
+    }
+}

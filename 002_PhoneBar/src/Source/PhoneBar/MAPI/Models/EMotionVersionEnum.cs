@@ -1,0 +1,9 @@
+namespace PhoneBar.MAPI.Models
+{
+    public enum MotionVersionEnum
+    {
+        Shuttle,
+        MotionV1,
+        MotionV2
+    }
+}

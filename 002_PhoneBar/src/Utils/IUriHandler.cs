@@ -1,0 +1,9 @@
+using System;
+
+namespace PhoneBar.Utils
+{
+    public interface IUriHandler
+    {
+        bool HandleUri(Uri uri);
+    }
+}
