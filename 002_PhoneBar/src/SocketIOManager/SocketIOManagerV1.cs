@@ -1,7 +1,4 @@
 using Newtonsoft.Json.Linq;
-using PhoneBar.JabberStateManager;
-using PhoneBar.UserStateManager;
-using SocketIOClient;
 using System;
 
 namespace PhoneBar.SocketIOManager

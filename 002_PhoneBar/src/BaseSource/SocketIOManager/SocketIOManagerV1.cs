@@ -6,9 +6,6 @@ using Newtonsoft.Json;
 
 using Quobject.SocketIoClientDotNet.Client;
 
-using WindowsAppBar;
-using PhoneBar.SpeechAPI;
-using PhoneBar.SoundDevices;
 
 namespace PhoneBar.SocketIOManager
 {

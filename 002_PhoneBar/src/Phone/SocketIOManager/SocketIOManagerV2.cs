@@ -2,11 +2,7 @@ using System;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Quobject.EngineIoClientDotNet.ComponentEmitter;
-using PhoneBar.Notifications.Toast;
-using PhoneBar.Notifications.PopUp;
 using System.Windows.Threading;
-using PhoneBar.Poppers;
-using PhoneBar.API;
 
 namespace PhoneBar.SocketIOManager
 {

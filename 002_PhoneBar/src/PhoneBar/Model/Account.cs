@@ -1,4 +1,3 @@
-using NAudio.Wav;
 using PhoneBar.GUI.GUIModels.MVVMHelpers;
 using PhoneBar.Utils;
 using Sipek.Common;

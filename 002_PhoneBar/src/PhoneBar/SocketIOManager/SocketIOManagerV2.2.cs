@@ -1,8 +1,5 @@
 using Newtonsoft.Json.Linq;
 using PhoneBar.Model;
-using PhoneBar.TopbarWindow;
-using PhoneBar.TopbarWindow.CallTabs;
-using PhoneBar.TopbarWindow.CallWrapupWindow;
 using PhoneBar.Utils;
 using Quobject.SocketIoClientDotNet.Client;
 using System;

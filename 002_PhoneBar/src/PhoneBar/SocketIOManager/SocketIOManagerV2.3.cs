@@ -19,7 +19,7 @@ namespace PhoneBar.SocketIOManager
 				{
 					return;
 				}
-				int profileId = (int)payload.ProfileId;
+				int profileId = (int)payload.profileId;
 				ProfileChanged?.Invoke(this, profileId);
 			}
 			catch (RuntimeBinderException)

@@ -163,7 +163,7 @@ namespace PhoneBar.Utils
                 MixMonitorId = mixMoniterId,
             };
 
-            RecordingStopResponse rpcRecordingStopResponse = App.WebApi.GetRPCVoiceChannelRecordingStop(request, null).Result;
+            BaseResponse rpcRecordingStopResponse = App.WebApi.GetRPCVoiceChannelRecordingStop(request, null).Result;
 
             if (!rpcRecordingStopResponse.Result.IsSuccessful())
             {

@@ -43,7 +43,7 @@ namespace PhoneBar.GUI.GUIModels
         {
             get
             {
-                return _mmDevice.AudioEndpoint_GUID;
+                return _mmDevice.Properties[PropertyKeys.PKEY_AudioEndpoint_GUID].Value as string;
             }
         }
 
@@ -51,7 +51,7 @@ namespace PhoneBar.GUI.GUIModels
         {
             get
             {
-                return _mmDevice.ControllerDeviceId;
+                return _mmDevice.Properties[PropertyKeys.PKEY_Device_ControllerDeviceId].Value as string;
             }
         }
 
@@ -59,7 +59,7 @@ namespace PhoneBar.GUI.GUIModels
         {
             get
             {
-                return _mmDevice.InterfaceKey;
+                return _mmDevice.Properties[PropertyKeys.PKEY_Device_InterfaceKey].Value as string;
             }
         }
 

@@ -1,0 +1,11 @@
+using System;
+
+namespace PhoneBar.Utils
+{
+    public class AudioDeviceException : Exception
+    {
+        public AudioDeviceException(string message) : base(message)
+        {
+        }
+    }
+}

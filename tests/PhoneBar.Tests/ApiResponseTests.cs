@@ -1,0 +1,59 @@
+using System;
+using Newtonsoft.Json.Linq;
+using PhoneBar.MotionAPI.Response;
+using PhoneBar.Utils;
+using RestSharp;
+using Xunit;
+
+namespace PhoneBar.Tests
+{
+    public class ApiResponseTests
+    {
+        [Fact]
+        public void SafeGetUrlForcesTheSchemaAndOneTrailingSlash()
+        {
+            Assert.Equal("https://motion.example/", UriHelper.SafeGetUrl("http://motion.example//"));
+            Assert.Equal("http://motion.example/", UriHelper.SafeGetUrl("motion.example", "http"));
+        }
+
+        [Fact]
+        public void ErrorFromAnExceptionChainCarriesEveryMessage()
+        {
+            var error = new InvalidOperationException("outer", new TimeoutException("inner"));
+
+            ResponseResult result = ResponseResult.ReturnError(error, "Login failed");
+
+            Assert.False(result.IsSuccessful());
+            Assert.Equal("Login failed - outer - inner", result.ErrorMessage);
+            Assert.Equal("outer - inner", ResponseResult.ReturnError(error).ErrorMessage);
+        }
+
+        [Fact]
+        public void ErrorFromAFailedResponseReadsItsJsonMessage()
+        {
+            var response = new RestResponse { Content = "{\"message\":\"Wrong totp\"}" };
+
+            Assert.Equal("Wrong totp", ResponseResult.ReturnError(response).ErrorMessage);
+
+            response.ErrorException = new TimeoutException("timeout");
+            Assert.Equal("timeout", ResponseResult.ReturnError(response).ErrorMessage);
+        }
+
+        [Fact]
+        public void SocketPayloadPropertiesAreCaseSensitive()
+        {
+            dynamic payload = JObject.Parse("{\"id\":3,\"profileId\":2}");
+
+            Assert.True(CommonUtils.Instance.DynamicHasProperty(payload, "profileId"));
+            Assert.False(CommonUtils.Instance.DynamicHasProperty(payload, "ProfileId"));
+            Assert.False(CommonUtils.Instance.DynamicHasProperty("profileId", "profileId"));
+        }
+
+        [Fact]
+        public void DialTargetLosesWhatPeopleTypeBetweenDigits()
+        {
+            Assert.Equal("+390212345", CommonUtils.Instance.CleanTarget(" +39 (02) 123-45 "));
+            Assert.Equal("*72#101", CommonUtils.Instance.CleanTarget("*72#10.1"));
+        }
+    }
+}
