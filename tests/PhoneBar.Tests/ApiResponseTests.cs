@@ -1,5 +1,9 @@
 using System;
+using System.Net;
+using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
+using PhoneBar.Model;
+using PhoneBar.MotionAPI;
 using PhoneBar.MotionAPI.Response;
 using PhoneBar.Utils;
 using RestSharp;
@@ -37,6 +41,20 @@ namespace PhoneBar.Tests
 
             response.ErrorException = new TimeoutException("timeout");
             Assert.Equal("timeout", ResponseResult.ReturnError(response).ErrorMessage);
+
+            var proxyPage = new RestResponse { Content = "<html>Bad Gateway</html>", StatusCode = HttpStatusCode.BadGateway };
+            ResponseResult result = ResponseResult.ReturnError(proxyPage);
+            Assert.False(result.IsSuccessful());
+            Assert.Equal("BadGateway", result.ErrorMessage);
+        }
+
+        [Fact]
+        public async Task UpdateManifestIsFetchedOverHttps()
+        {
+            var settings = await new WebApiMotionV1("motion.example", "agent", "secret").GetSettings();
+
+            Assert.StartsWith("https://", settings.Data.phoneBarAutoUpdaterUrl);
+            Assert.StartsWith("https://", new ServerSettings().phoneBarAutoUpdaterUrl);
         }
 
         [Fact]

@@ -9,7 +9,7 @@ namespace PhoneBar.Model
         {
             securePassword = false;
             phoneBarAutoUpdater = true;
-            phoneBarAutoUpdaterUrl = "http://updates.example/bar/phonebar/autoupdater.xml";
+            phoneBarAutoUpdaterUrl = "https://updates.example/bar/phonebar/autoupdater.xml";
             phoneBarRememberMeEnabled = true;
         }
 

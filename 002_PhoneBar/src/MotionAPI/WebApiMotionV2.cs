@@ -226,7 +226,7 @@ namespace PhoneBar.MotionAPI
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    result.Result = ResponseResult.ReturnError(response.ErrorException);
+                    result.Result = ResponseResult.ReturnError(ex);
                 }
 
                 taskCompletionSource.SetResult(result);
@@ -267,7 +267,7 @@ namespace PhoneBar.MotionAPI
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    result.Result = ResponseResult.ReturnError(response.ErrorException);
+                    result.Result = ResponseResult.ReturnError(ex);
                 }
 
                 taskCompletionSource.SetResult(result);
@@ -370,7 +370,7 @@ namespace PhoneBar.MotionAPI
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    result.Result = ResponseResult.ReturnError(response.ErrorException);
+                    result.Result = ResponseResult.ReturnError(ex);
                 }
 
                 taskCompletionSource.SetResult(result);
@@ -417,7 +417,7 @@ namespace PhoneBar.MotionAPI
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    result.Result = ResponseResult.ReturnError(response.ErrorException);
+                    result.Result = ResponseResult.ReturnError(ex);
                 }
 
                 taskCompletionSource.SetResult(result);
@@ -560,7 +560,7 @@ namespace PhoneBar.MotionAPI
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    result.Result = ResponseResult.ReturnError(response.ErrorException);
+                    result.Result = ResponseResult.ReturnError(ex);
                 }
 
                 taskCompletionSource.SetResult(result);
@@ -603,7 +603,7 @@ namespace PhoneBar.MotionAPI
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    result.Result = ResponseResult.ReturnError(response.ErrorException);
+                    result.Result = ResponseResult.ReturnError(ex);
                 }
 
                 taskCompletionSource.SetResult(result);
@@ -644,7 +644,7 @@ namespace PhoneBar.MotionAPI
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    result.Result = ResponseResult.ReturnError(response.ErrorException);
+                    result.Result = ResponseResult.ReturnError(ex);
                 }
 
                 taskCompletionSource.SetResult(result);
@@ -688,7 +688,7 @@ namespace PhoneBar.MotionAPI
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    result.Result = ResponseResult.ReturnError(response.ErrorException);
+                    result.Result = ResponseResult.ReturnError(ex);
                 }
 
                 taskCompletionSource.SetResult(result);
@@ -771,7 +771,7 @@ namespace PhoneBar.MotionAPI
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    result.Result = ResponseResult.ReturnError(response.ErrorException);
+                    result.Result = ResponseResult.ReturnError(ex);
                 }
 
                 taskCompletionSource.SetResult(result);
@@ -810,7 +810,7 @@ namespace PhoneBar.MotionAPI
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    result.Result = ResponseResult.ReturnError(response.ErrorException);
+                    result.Result = ResponseResult.ReturnError(ex);
                 }
 
                 taskCompletionSource.SetResult(result);
@@ -851,7 +851,7 @@ namespace PhoneBar.MotionAPI
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    result.Result = ResponseResult.ReturnError(response.ErrorException);
+                    result.Result = ResponseResult.ReturnError(ex);
                 }
 
                 taskCompletionSource.SetResult(result);
@@ -891,7 +891,7 @@ namespace PhoneBar.MotionAPI
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    result.Result = ResponseResult.ReturnError(response.ErrorException);
+                    result.Result = ResponseResult.ReturnError(ex);
                 }
 
                 taskCompletionSource.SetResult(result);

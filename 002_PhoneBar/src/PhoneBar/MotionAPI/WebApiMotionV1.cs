@@ -353,7 +353,7 @@ namespace PhoneBar.MotionAPI
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    baseResponse.Result = ResponseResult.ReturnError(response.ErrorException);
+                    baseResponse.Result = ResponseResult.ReturnError(ex);
                 }
 
                 completeTask.SetResult(baseResponse);
@@ -393,7 +393,7 @@ namespace PhoneBar.MotionAPI
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    baseResponse.Result = ResponseResult.ReturnError(response.ErrorException);
+                    baseResponse.Result = ResponseResult.ReturnError(ex);
                 }
 
                 completeTask.SetResult(baseResponse);
@@ -436,7 +436,7 @@ namespace PhoneBar.MotionAPI
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    result.Result = ResponseResult.ReturnError(response.ErrorException);
+                    result.Result = ResponseResult.ReturnError(ex);
                 }
 
                 completeTask.SetResult(result);
@@ -453,7 +453,7 @@ namespace PhoneBar.MotionAPI
                 Data = new ServerSettings()
                 {
                     securePassword = false,
-                    phoneBarAutoUpdaterUrl = "http://www.ralverex.example/bar/phonebar/v1/autoupdater.xml"
+                    phoneBarAutoUpdaterUrl = "https://www.ralverex.example/bar/phonebar/v1/autoupdater.xml"
                 }
             });
             return taskCompletionResult.Task;

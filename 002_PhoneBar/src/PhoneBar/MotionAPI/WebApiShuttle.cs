@@ -111,7 +111,7 @@ namespace PhoneBar.MotionAPI
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    validated.SetError(response.ErrorException);
+                    validated.SetError(ex);
                 }
 
                 promise.SetResult(validated);
@@ -166,7 +166,7 @@ namespace PhoneBar.MotionAPI
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    validated.SetError(response.ErrorException);
+                    validated.SetError(ex);
                 }
 
                 promise.SetResult(validated);
@@ -329,7 +329,7 @@ namespace PhoneBar.MotionAPI
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    validated.Result = ResponseResult.ReturnError(response.ErrorException);
+                    validated.Result = ResponseResult.ReturnError(ex);
                 }
 
                 promise.SetResult(validated);
@@ -386,7 +386,7 @@ namespace PhoneBar.MotionAPI
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    validated.Result = ResponseResult.ReturnError(response.ErrorException);
+                    validated.Result = ResponseResult.ReturnError(ex);
                 }
 
                 promise.SetResult(validated);
@@ -421,7 +421,7 @@ namespace PhoneBar.MotionAPI
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    validated.Result = ResponseResult.ReturnError(response.ErrorException);
+                    validated.Result = ResponseResult.ReturnError(ex);
                 }
 
                 promise.SetResult(validated);
@@ -460,7 +460,7 @@ namespace PhoneBar.MotionAPI
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    validated.Result = ResponseResult.ReturnError(response.ErrorException);
+                    validated.Result = ResponseResult.ReturnError(ex);
                 }
 
                 promise.SetResult(validated);
@@ -498,7 +498,7 @@ namespace PhoneBar.MotionAPI
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    validated.Result = ResponseResult.ReturnError(response.ErrorException);
+                    validated.Result = ResponseResult.ReturnError(ex);
                 }
 
                 promise.SetResult(validated);
@@ -529,6 +529,7 @@ namespace PhoneBar.MotionAPI
                         validated.Data = true;
                         // se pudo cambiar con éxito, actualizo la contraseña
                         _password = input.NewPassword;
+                        setClient(_username, _password);
                     }
                     else
                     {
@@ -541,7 +542,7 @@ namespace PhoneBar.MotionAPI
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    validated.Result = ResponseResult.ReturnError(response.ErrorException);
+                    validated.Result = ResponseResult.ReturnError(ex);
                 }
 
                 promise.SetResult(validated);

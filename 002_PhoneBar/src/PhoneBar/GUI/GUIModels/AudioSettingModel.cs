@@ -102,6 +102,7 @@ namespace PhoneBar.GUI.GUIModels
             Capture.OnVolumeChanged += Capture_OnVolumeChanged;
 
             RingBackEnabled = Settings.Default.cfgSoundRingBackEnabled;
+            CongestionEnabled = Settings.Default.cfgSoundCongestionEnabled;
 
             InitializeAudioAvailableDevices();
         }

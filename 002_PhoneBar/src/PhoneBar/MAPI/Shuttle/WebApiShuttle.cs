@@ -95,7 +95,7 @@ namespace PhoneBar.MAPI.Shuttle
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    fresponse.Result = ResponseResult.ReturnError(response.ErrorException);
+                    fresponse.Result = ResponseResult.ReturnError(ex);
                 }
                 taskCompletionSource.SetResult(fresponse);
             });
@@ -131,7 +131,7 @@ namespace PhoneBar.MAPI.Shuttle
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    fresponse.Result = ResponseResult.ReturnError(response.ErrorException);
+                    fresponse.Result = ResponseResult.ReturnError(ex);
                 }
                 taskCompletionSource.SetResult(fresponse);
             });
@@ -171,7 +171,7 @@ namespace PhoneBar.MAPI.Shuttle
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    fresponse.Result = ResponseResult.ReturnError(response.ErrorException);
+                    fresponse.Result = ResponseResult.ReturnError(ex);
                 }
                 taskCompletionSource.SetResult(fresponse);
             });
@@ -244,7 +244,7 @@ namespace PhoneBar.MAPI.Shuttle
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    fresponse.Result = ResponseResult.ReturnError(response.ErrorException);
+                    fresponse.Result = ResponseResult.ReturnError(ex);
                 }
                 taskCompletionSource.SetResult(fresponse);
             });
@@ -282,7 +282,7 @@ namespace PhoneBar.MAPI.Shuttle
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    fresponse.Result = ResponseResult.ReturnError(response.ErrorException);
+                    fresponse.Result = ResponseResult.ReturnError(ex);
                 }
                 taskCompletionSource.SetResult(fresponse);
             });
@@ -322,7 +322,7 @@ namespace PhoneBar.MAPI.Shuttle
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    fresponse.Result = ResponseResult.ReturnError(response.ErrorException);
+                    fresponse.Result = ResponseResult.ReturnError(ex);
                 }
                 taskCompletionSource.SetResult(fresponse);
             });
@@ -359,7 +359,7 @@ namespace PhoneBar.MAPI.Shuttle
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    fresponse.Result = ResponseResult.ReturnError(response.ErrorException);
+                    fresponse.Result = ResponseResult.ReturnError(ex);
                 }
                 taskCompletionSource.SetResult(fresponse);
             });
@@ -396,7 +396,7 @@ namespace PhoneBar.MAPI.Shuttle
                 catch (Exception ex)
                 {
                     App.Logger.Error(ex);
-                    fresponse.Result = ResponseResult.ReturnError(response.ErrorException);
+                    fresponse.Result = ResponseResult.ReturnError(ex);
                 }
                 taskCompletionSource.SetResult(fresponse);
             });

@@ -44,12 +44,19 @@ namespace PhoneBar.MotionAPI.Response
             }
             else
             {
-                dynamic o = JObject.Parse(response.Content);
+                dynamic o = null;
+                try
+                {
+                    o = JObject.Parse(response.Content);
+                }
+                catch (JsonReaderException)
+                {
+                }
 
                 return new ResponseResult()
                 {
                     Result = ResponseResultEnum.Fail,
-                    ErrorMessage = o.message
+                    ErrorMessage = o?.message ?? response.StatusCode.ToString()
                 };
             }
         }

@@ -46,7 +46,7 @@ namespace PhoneBar.SocketIOManager
             {
                 // connect to the remote host
                 Quobject.SocketIoClientDotNet.Client.IO.Options ops = new Quobject.SocketIoClientDotNet.Client.IO.Options();
-                ops.QueryString = string.Format("token={0}&userId={1}&name={2}&role=agent&source=phonebar", Token, UserId, UserName);
+                ops.QueryString = string.Format("token={0}&userId={1}&name={2}&role=agent&source=phonebar", Token, UserId, Uri.EscapeDataString(UserName));
                 ops.Path = "/socket.io-client";
 
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
@@ -105,6 +105,7 @@ namespace PhoneBar.SocketIOManager
             catch (Exception ex)
             {
                 App.Logger.Error(ex);
+                Status = SocketStatusEnum.Disconnected;
             }
 
 
