@@ -1,63 +1,131 @@
+using PhoneBar.Model;
+using Quobject.SocketIoClientDotNet.Client;
 using System;
+using System.Collections.Generic;
 
 namespace PhoneBar.SocketIOManager
 {
     public partial class SocketIOManagerV1 : ISocketIOManager
     {
-        private void OnChatMessage(object data)
+        #region [ Events ]
+
+        public event EventHandler<UserOnlineEventArgs> UserOnlineChanged;
+        public event EventHandler<bool> SocketOnlineChanged;
+        public event EventHandler<User> UserSaved;
+        public event EventHandler<UserPauseEventArgs> UserPauseChanged;
+        public event EventHandler<int> ProfileChanged;
+        public event EventHandler<QueueCallEventArgs> QueueCall;
+        public event EventHandler<ChatMessageEventArgs> ChatMessage;
+        public event EventHandler<MailMessageEventArgs> MailMessage;
+        public event EventHandler<WebBrowserIntegrationEventArgs> WebBrowserIntegration;
+        public event EventHandler<string> URLIntegration;
+        public event EventHandler<WinApplicationIntegrationEventArgs> WinApplicationIntegration;
+        public event EventHandler<Queue> VoiceQueueCounterUpdate;
+        public event EventHandler<NotificationSocket> NotificationRemove;
+        public event EventHandler<NotificationSocket> NotificationSave;
+        public event EventHandler<ChatMessageItem> InternaChatMessageSave;
+        public event EventHandler<ChatMessageItem> InternaChatMessageUpdate;
+        public event EventHandler<ChatMessageItem> InternaChatMessageRemove;
+        public event EventHandler<ForceLogoutSocketMessage> ForceLogout;
+        public event EventHandler<ScreenRecordingMessage> ScreenRecording;
+        public event EventHandler<VoiceChannelItem> ChannelSave;
+        public event EventHandler<SocketVoicequeue> UserVoiceQueueSave;
+        public event EventHandler<SocketVoicequeue> UserVoiceQueueRemove;
+        #endregion
+
+
+        public Quobject.SocketIoClientDotNet.Client.Socket Socket { get; set; }
+
+        public SocketStatusEnum Status { get; private set; }
+
+
+        public SocketIOManagerV1(string Domain, string UserId, string Token, string UserName)
         {
             App.Logger.Debug("start");
             try
             {
-                dynamic raw = Newtonsoft.Json.Linq.JObject.Parse(data.ToString());
-                string msg = string.Empty;
-                if (raw.websitename != null)
-                {
-                    string ws = raw.websitename;
-                    if (ws != null)
-                    {
-                        msg += "• Website Name: " + (ws.Length > 29 ? ws.Substring(0, 29) + "..." : ws) + Environment.NewLine;
-                    }
-                }
-                if (raw.websiteaddress != null)
-                {
-                    string ws = raw.websiteaddress;
-                    if (ws != null)
-                    {
-                        msg += "• Website Address: " + (ws.Length > 25 ? ws.Substring(0, 25) + "..." : ws) + Environment.NewLine;
-                    }
-                }
-                if (raw.visitorname != null)
-                {
-                    string ws = raw.visitorname;
-                    if (ws != null)
-                    {
-                        msg += "• Visitor Name: " + (ws.Length > 29 ? ws.Substring(0, 29) + "..." : ws) + Environment.NewLine;
-                    }
-                }
-                if (raw.visitoremail != null)
-                {
-                    string ws = raw.visitoremail;
-                    if (ws != null)
-                    {
-                        msg += "• Visitor Email: " + (ws.Length > 27 ? ws.Substring(0, 27) + "..." : ws) + Environment.NewLine;
-                    }
-                }
-                if (raw.queuename != null)
-                {
-                    string ws = raw.queuename;
-                    if (ws != null)
-                    {
-                        msg += "• Queue: " + (ws.Length > 35 ? ws.Substring(0, 35) + "..." : ws) + Environment.NewLine;
-                    }
-                }
+                // connect to the remote host
+                Quobject.SocketIoClientDotNet.Client.IO.Options ops = new Quobject.SocketIoClientDotNet.Client.IO.Options();
+                ops.QueryString = string.Format("token={0}&userId={1}&name={2}&role=agent&source=phonebar", Token, UserId, Uri.EscapeDataString(UserName));
+                ops.Path = "/socket.io-client";
 
-                ChatMessage?.Invoke(this, new ChatMessageEventArgs(msg));
+                System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
+                this.Socket = Quobject.SocketIoClientDotNet.Client.IO.Socket(string.Format("https://{0}", Domain), ops);
+
+                this.Socket.On(Quobject.SocketIoClientDotNet.Client.Socket.EVENT_CONNECT, () => this.OnSocketConnect(true));
+                this.Socket.On(Quobject.SocketIoClientDotNet.Client.Socket.EVENT_ERROR, (err) =>
+                {
+                    App.Logger.Error(string.Format("[SOCKET ERROR] {0}", err));
+                });
+
+
+                // on reconnect error
+                this.Socket.On(Quobject.SocketIoClientDotNet.Client.Socket.EVENT_RECONNECT_ERROR, (err) =>
+                {
+                    App.Logger.Error(string.Format("[SOCKET ERROR] {0}", err));
+                });
+
+                // on reconnecting
+                this.Socket.On(Quobject.SocketIoClientDotNet.Client.Socket.EVENT_RECONNECTING, () => this.OnSocketReconnecting());
+
+                // on reconnect
+                this.Socket.On(Quobject.SocketIoClientDotNet.Client.Socket.EVENT_RECONNECT, () => this.OnSocketConnect(true));
+
+                // on disconnect
+                this.Socket.On(Quobject.SocketIoClientDotNet.Client.Socket.EVENT_DISCONNECT, () => this.OnSocketConnect(false));
+
+                // on connect error
+                this.Socket.On(Quobject.SocketIoClientDotNet.Client.Socket.EVENT_CONNECT_ERROR, () => this.OnSocketConnect(false));
+
+                this.Socket.On("agent:save", (data) => {
+                    this.OnUserPauseChanged(data);
+                    this.OnUserOnlineChanged(data);
+                });
+
+                this.Socket.On("report_agent:save", (data) =>
+                {
+                    this.OnQueueCall(data);
+                });
+
+                this.Socket.On("report_mail:save", (data) =>
+                {
+                    this.OnMailMessage(data);
+                });
+
+                this.Socket.On("report_chat:save", (data) =>
+                {
+                    this.OnChatMessage(data);
+                });
+
+                this.Socket.On("report_integration:motionbar", (data) =>
+                {
+                    this.OnIntegration(data);
+                });
             }
             catch (Exception ex)
             {
                 App.Logger.Error(ex);
+                Status = SocketStatusEnum.Disconnected;
+            }
+
+
+        }
+
+        void OnSocketReconnecting()
+        {
+            Console.WriteLine("Trying to reconnect to server...");
+            this.Status = SocketStatusEnum.Connecting;
+        }
+
+        void OnSocketConnect(bool online)
+        {
+            App.Logger.Debug(string.Format("[SOCKET] Socket is connected: {0}", online));
+
+            if (this.SocketOnlineChanged != null)
+            {
+                this.SocketOnlineChanged(this, online);
             }
         }
+
     }
 }
