@@ -31,9 +31,9 @@ namespace PhoneBar.SocketIOManager
         event EventHandler<Queue> VoiceQueueCounterUpdate;
         event EventHandler<NotificationSocket> NotificationRemove;
         event EventHandler<NotificationSocket> NotificationSave;
-        event EventHandler<ChatMessageItem> InternaChatMessageSave;
-        event EventHandler<ChatMessageItem> InternaChatMessageUpdate;
-        event EventHandler<ChatMessageItem> InternaChatMessageRemove;
+        event EventHandler<ChatMessageItem> InternalChatMessageSave;
+        event EventHandler<ChatMessageItem> InternalChatMessageUpdate;
+        event EventHandler<ChatMessageItem> InternalChatMessageRemove;
         event EventHandler<ForceLogoutSocketMessage> ForceLogout;
         event EventHandler<ScreenRecordingMessage> ScreenRecording;
         event EventHandler<VoiceChannelItem> ChannelSave;

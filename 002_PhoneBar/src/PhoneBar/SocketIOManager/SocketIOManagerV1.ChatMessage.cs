@@ -13,42 +13,42 @@ namespace PhoneBar.SocketIOManager
                 string msg = string.Empty;
                 if (raw.websitename != null)
                 {
-                    string ws = raw.websitename;
-                    if (ws != null)
+                    string value = raw.websitename;
+                    if (value != null)
                     {
-                        msg += "• Website Name: " + (ws.Length > 29 ? ws.Substring(0, 29) + "..." : ws) + Environment.NewLine;
+                        msg += "• Website Name: " + (value.Length > 29 ? value.Substring(0, 29) + "..." : value) + Environment.NewLine;
                     }
                 }
                 if (raw.websiteaddress != null)
                 {
-                    string ws = raw.websiteaddress;
-                    if (ws != null)
+                    string value = raw.websiteaddress;
+                    if (value != null)
                     {
-                        msg += "• Website Address: " + (ws.Length > 25 ? ws.Substring(0, 25) + "..." : ws) + Environment.NewLine;
+                        msg += "• Website Address: " + (value.Length > 25 ? value.Substring(0, 25) + "..." : value) + Environment.NewLine;
                     }
                 }
                 if (raw.visitorname != null)
                 {
-                    string ws = raw.visitorname;
-                    if (ws != null)
+                    string value = raw.visitorname;
+                    if (value != null)
                     {
-                        msg += "• Visitor Name: " + (ws.Length > 29 ? ws.Substring(0, 29) + "..." : ws) + Environment.NewLine;
+                        msg += "• Visitor Name: " + (value.Length > 29 ? value.Substring(0, 29) + "..." : value) + Environment.NewLine;
                     }
                 }
                 if (raw.visitoremail != null)
                 {
-                    string ws = raw.visitoremail;
-                    if (ws != null)
+                    string value = raw.visitoremail;
+                    if (value != null)
                     {
-                        msg += "• Visitor Email: " + (ws.Length > 27 ? ws.Substring(0, 27) + "..." : ws) + Environment.NewLine;
+                        msg += "• Visitor Email: " + (value.Length > 27 ? value.Substring(0, 27) + "..." : value) + Environment.NewLine;
                     }
                 }
                 if (raw.queuename != null)
                 {
-                    string ws = raw.queuename;
-                    if (ws != null)
+                    string value = raw.queuename;
+                    if (value != null)
                     {
-                        msg += "• Queue: " + (ws.Length > 35 ? ws.Substring(0, 35) + "..." : ws) + Environment.NewLine;
+                        msg += "• Queue: " + (value.Length > 35 ? value.Substring(0, 35) + "..." : value) + Environment.NewLine;
                     }
                 }
 

@@ -13,31 +13,31 @@ namespace PhoneBar.SocketIOManager
 
             try { 
 
-                dynamic x = JObject.Parse(data.ToString());
+                dynamic json = JObject.Parse(data.ToString());
 
-                if (x.integrationId != null) {
-                    int _integrationId = x.integrationId;
-                    if (_integrationId == 0)
+                if (json.integrationId != null) {
+                    int integrationId = json.integrationId;
+                    if (integrationId == 0)
                     {
-                        string _html = (x.html != null) ? x.html : string.Empty;
-                        string _subject = (x.subject != null) ? x.subject : string.Empty;
-                        WebBrowserIntegration?.Invoke(this, new WebBrowserIntegrationEventArgs(_html, string.Empty, 0, 0));
+                        string html = (json.html != null) ? json.html : string.Empty;
+                        string subject = (json.subject != null) ? json.subject : string.Empty;
+                        WebBrowserIntegration?.Invoke(this, new WebBrowserIntegrationEventArgs(html, string.Empty, 0, 0));
                     } 
-                    else if (_integrationId == 1)
+                    else if (integrationId == 1)
                     {
-                        string _url = (x.url != null) ? x.url : string.Empty;
-                        URLIntegration?.Invoke(this, _url);
+                        string url = (json.url != null) ? json.url : string.Empty;
+                        URLIntegration?.Invoke(this, url);
                     }
-                    else if (_integrationId == 2)
+                    else if (integrationId == 2)
                     {
-                        string _app = (x.app != null) ? x.app : string.Empty;
-                        string _appData = (x.appdata != null) ? x.appdata : string.Empty;
+                        string app = (json.app != null) ? json.app : string.Empty;
+                        string appData = (json.appdata != null) ? json.appdata : string.Empty;
 
-                        WinApplicationIntegration?.Invoke(this, new WinApplicationIntegrationEventArgs(_app, _appData));
+                        WinApplicationIntegration?.Invoke(this, new WinApplicationIntegrationEventArgs(app, appData));
                     }
                     else
                     {
-                        App.Logger.Debug(String.Format("[SOCKET] {0}", x));
+                        App.Logger.Debug(String.Format("[SOCKET] {0}", json));
                     }
                 }
 

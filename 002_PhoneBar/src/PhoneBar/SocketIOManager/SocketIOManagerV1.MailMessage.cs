@@ -18,42 +18,42 @@ namespace PhoneBar.SocketIOManager
 
                 if (json.accountname != null)
                 {
-                    string subject = json.accountname;
-                    if (subject != null)
+                    string value = json.accountname;
+                    if (value != null)
                     {
-                        notificationPopupMessageText += "• Account Name: " + (subject.Length > 29 ? subject.Substring(0, 29) + "..." : subject) + Environment.NewLine;
+                        notificationPopupMessageText += "• Account Name: " + (value.Length > 29 ? value.Substring(0, 29) + "..." : value) + Environment.NewLine;
                     }
                 }
                 if (json.accountaddress != null)
                 {
-                    string subject = json.accountaddress;
-                    if (subject != null)
+                    string value = json.accountaddress;
+                    if (value != null)
                     {
-                        notificationPopupMessageText += "• Account Address: " + (subject.Length > 25 ? subject.Substring(0, 25) + "..." : subject) + Environment.NewLine;
+                        notificationPopupMessageText += "• Account Address: " + (value.Length > 25 ? value.Substring(0, 25) + "..." : value) + Environment.NewLine;
                     }
                 }
                 if (json.from != null)
                 {
-                    string subject = json.from;
-                    if (subject != null)
+                    string value = json.from;
+                    if (value != null)
                     {
-                        notificationPopupMessageText += "• From: " + (subject.Length > 36 ? subject.Substring(0, 36) + "..." : subject) + Environment.NewLine;
+                        notificationPopupMessageText += "• From: " + (value.Length > 36 ? value.Substring(0, 36) + "..." : value) + Environment.NewLine;
                     }
                 }
                 if (json.subject != null)
                 {
-                    string subject = json.subject;
-                    if (subject != null)
+                    string value = json.subject;
+                    if (value != null)
                     {
-                        notificationPopupMessageText += "• Subject: " + (subject.Length > 33 ? subject.Substring(0, 33) + "..." : subject) + Environment.NewLine;
+                        notificationPopupMessageText += "• Subject: " + (value.Length > 33 ? value.Substring(0, 33) + "..." : value) + Environment.NewLine;
                     }
                 }
                 if (json.queuename != null)
                 {
-                    string subject = json.queuename;
-                    if (subject != null)
+                    string value = json.queuename;
+                    if (value != null)
                     {
-                        notificationPopupMessageText += "• Queue: " + (subject.Length > 35 ? subject.Substring(0, 35) + "..." : subject) + Environment.NewLine;
+                        notificationPopupMessageText += "• Queue: " + (value.Length > 35 ? value.Substring(0, 35) + "..." : value) + Environment.NewLine;
                     }
                 }
 

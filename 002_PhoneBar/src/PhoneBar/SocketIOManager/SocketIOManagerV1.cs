@@ -23,9 +23,9 @@ namespace PhoneBar.SocketIOManager
         public event EventHandler<Queue> VoiceQueueCounterUpdate;
         public event EventHandler<NotificationSocket> NotificationRemove;
         public event EventHandler<NotificationSocket> NotificationSave;
-        public event EventHandler<ChatMessageItem> InternaChatMessageSave;
-        public event EventHandler<ChatMessageItem> InternaChatMessageUpdate;
-        public event EventHandler<ChatMessageItem> InternaChatMessageRemove;
+        public event EventHandler<ChatMessageItem> InternalChatMessageSave;
+        public event EventHandler<ChatMessageItem> InternalChatMessageUpdate;
+        public event EventHandler<ChatMessageItem> InternalChatMessageRemove;
         public event EventHandler<ForceLogoutSocketMessage> ForceLogout;
         public event EventHandler<ScreenRecordingMessage> ScreenRecording;
         public event EventHandler<VoiceChannelItem> ChannelSave;

@@ -7,7 +7,7 @@ namespace PhoneBar.SocketIOManager
 	{
 		private void OnProfileChanged(object data)
 		{
-			App.Logger.Debug((object)("Start - data:" + data.ToString()));
+			App.Logger.Debug("Start - data:" + data.ToString());
 			try
 			{
 				dynamic payload = Newtonsoft.Json.Linq.JObject.Parse(data.ToString());
@@ -28,7 +28,7 @@ namespace PhoneBar.SocketIOManager
 			}
 			catch (Exception ex)
 			{
-				App.Logger.Error((object)ex);
+				App.Logger.Error(ex);
 			}
 		}
 	}

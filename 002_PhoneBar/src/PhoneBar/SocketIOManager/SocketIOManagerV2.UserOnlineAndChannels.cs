@@ -18,14 +18,14 @@ namespace PhoneBar.SocketIOManager
             App.Logger.Debug("Start - data:" + data.ToString());
             try
             {
-                var cvModel = JObject.Parse(data.ToString());
+                var payload = JObject.Parse(data.ToString());
                 
 
-                if (cvModel != null)
+                if (payload != null)
                 {
-                    if (!CommonUtils.Instance.DynamicHasProperty(cvModel, "online")) { return; }
-                    int id = cvModel.id != null ? cvModel.id : 0;
-                    bool online = cvModel.online != null ? cvModel.online : true;
+                    if (!CommonUtils.Instance.DynamicHasProperty(payload, "online")) { return; }
+                    int id = payload.id != null ? payload.id : 0;
+                    bool online = payload.online != null ? payload.online : true;
                     if (this.UserOnlineChanged != null) { this.UserOnlineChanged(this, new UserOnlineEventArgs(id, online)); }
                 }
 
@@ -47,19 +47,19 @@ namespace PhoneBar.SocketIOManager
 
         void OnUserVoiceQueueSave(dynamic data)
         {
-            var channelItem = JsonConvert.DeserializeObject<SocketVoicequeue>(data.ToString());
-            if (channelItem != null)
+            var voiceQueue = JsonConvert.DeserializeObject<SocketVoicequeue>(data.ToString());
+            if (voiceQueue != null)
             {
-                UserVoiceQueueSave?.Invoke(this, channelItem);
+                UserVoiceQueueSave?.Invoke(this, voiceQueue);
             }
         }
 
         void OnUserVoiceQueueRemove(dynamic data)
         {
-            var channelItem = JsonConvert.DeserializeObject<SocketVoicequeue>(data.ToString());
-            if (channelItem != null)
+            var voiceQueue = JsonConvert.DeserializeObject<SocketVoicequeue>(data.ToString());
+            if (voiceQueue != null)
             {
-                UserVoiceQueueRemove?.Invoke(this, channelItem);
+                UserVoiceQueueRemove?.Invoke(this, voiceQueue);
             }
         }
 

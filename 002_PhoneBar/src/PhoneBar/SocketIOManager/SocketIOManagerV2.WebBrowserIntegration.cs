@@ -32,12 +32,12 @@ namespace PhoneBar.SocketIOManager
 				string title = webbrowser.subject != null ? webbrowser.subject : string.Empty;
 				string autoClose = webbrowser.AutoClose != null ? webbrowser.AutoClose : string.Empty;
 				int accountcode = webbrowser.destaccountcode == null ? 0 : webbrowser.destaccountcode;
-				int tabID = 0;
+				int delaySecs = 0;
 				if (webbrowser.DelaySecs != null)
-					int.TryParse((string)webbrowser.DelaySecs, out tabID);
+					int.TryParse((string)webbrowser.DelaySecs, out delaySecs);
 
 				if (WebBrowserIntegration != null)
-					WebBrowserIntegration(this, new WebBrowserIntegrationEventArgs(html, autoClose, tabID, accountcode));
+					WebBrowserIntegration(this, new WebBrowserIntegrationEventArgs(html, autoClose, delaySecs, accountcode));
 			}
 			catch (Exception ex)
 			{

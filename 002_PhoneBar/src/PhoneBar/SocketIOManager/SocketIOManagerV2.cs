@@ -21,9 +21,9 @@ namespace PhoneBar.SocketIOManager
         public event EventHandler<Queue> VoiceQueueCounterUpdate;
         public event EventHandler<NotificationSocket> NotificationRemove;
         public event EventHandler<NotificationSocket> NotificationSave;
-        public event EventHandler<ChatMessageItem> InternaChatMessageSave;
-        public event EventHandler<ChatMessageItem> InternaChatMessageUpdate;
-        public event EventHandler<ChatMessageItem> InternaChatMessageRemove;
+        public event EventHandler<ChatMessageItem> InternalChatMessageSave;
+        public event EventHandler<ChatMessageItem> InternalChatMessageUpdate;
+        public event EventHandler<ChatMessageItem> InternalChatMessageRemove;
         public event EventHandler<ForceLogoutSocketMessage> ForceLogout;
         public event EventHandler<ScreenRecordingMessage> ScreenRecording;
         public event EventHandler<VoiceChannelItem> ChannelSave;
@@ -123,11 +123,11 @@ namespace PhoneBar.SocketIOManager
         public int DelaySecs { get; set; }
         public int DestAccountCode { get; set; }
 
-        public WebBrowserIntegrationEventArgs(string html, string autoClose, int delyaSecs, int destAccountCode)
+        public WebBrowserIntegrationEventArgs(string html, string autoClose, int delaySecs, int destAccountCode)
         {
             this.Html = html;
             this.AutoClose = autoClose;
-            this.DelaySecs = delyaSecs;
+            this.DelaySecs = delaySecs;
             this.DestAccountCode = destAccountCode;
         }
     }
