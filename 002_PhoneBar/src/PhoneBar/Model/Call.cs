@@ -9,7 +9,7 @@ namespace PhoneBar.Model
 {
     public class Call : BaseViewModel, IEquatable<Call>
     {
-        public delegate void StateIdHandler(Call sender, EStateId oldVale, EStateId newValue);
+        public delegate void StateIdHandler(Call sender, EStateId oldValue, EStateId newValue);
 
         private DateTime? _dtIn;
         private bool _isNull;
@@ -86,7 +86,7 @@ namespace PhoneBar.Model
         [JsonIgnore]
         public DateTime DtIn
         {
-            get => _dtIn != null ? (DateTime) _dtIn : DateTime.MinValue;
+            get => _dtIn ?? DateTime.MinValue;
             set
             {
                 if (_dtIn == null)
@@ -328,7 +328,7 @@ namespace PhoneBar.Model
                 return null;
             }
 
-            Call call = new Call
+            return new Call
             {
                 CallingName = iStateMachineCall.CallingName,
                 CallingNumber = iStateMachineCall.CallingNumber,
@@ -344,8 +344,6 @@ namespace PhoneBar.Model
                 Codec = iStateMachineCall.Codec,
                 DtIn = DateTime.Now,
             };
-
-            return call;
         }
 
 
@@ -431,42 +429,36 @@ namespace PhoneBar.Model
 
         private void DoTransferInternal(Call call)
         {
-            var c = call ?? this;
-            RaiseOnTransfer(c);
+            RaiseOnTransfer(call ?? this);
         }
 
         private void DoAnswerInternal(Call call)
         {
-            var c = call ?? this;
-            RaiseOnAnswer(c);
+            RaiseOnAnswer(call ?? this);
         }
 
         public void DoAnswer(bool force=false)
         {
-            Call c = this;
-            if (c.StateId == EStateId.RINGING || force)
+            if (StateId == EStateId.RINGING || force)
             {
-                DoAnswerInternal(c); 
+                DoAnswerInternal(this);
             }
         }
 
         private void DoHangUpInternal(Call call)
         {
-            var c = call ?? this;
             RecordingModel.StopAllRecordings();
-            RaiseOnHangUp(c);
+            RaiseOnHangUp(call ?? this);
         }
 
         private void DoHoldInternal(Call call)
         {
-            var c = call ?? this;
-            RaiseOnHold(c);
+            RaiseOnHold(call ?? this);
         }
 
         private void DoUnHoldInternal(Call call)
         {
-            var c = call ?? this;
-            RaiseOnUnHold(c);
+            RaiseOnUnHold(call ?? this);
         }
 
 

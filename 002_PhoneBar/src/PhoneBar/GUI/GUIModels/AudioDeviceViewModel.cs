@@ -69,25 +69,23 @@ namespace PhoneBar.GUI.GUIModels
         {
             get
             {
-                float retVal = _volumeLevel;
                 if(_volumeSyncWithOS)
                 {
-                    retVal = SelectedDevice.AudioEndpointVolume.MasterVolumeLevelScalar;
+                    return SelectedDevice.AudioEndpointVolume.MasterVolumeLevelScalar;
                 }
-                return retVal;
+                return _volumeLevel;
             }
             set
             {
-                float newValue = value;
-                if (newValue != VolumeLevel)
+                if (value != VolumeLevel)
                 {
-                    _volumeLevel = newValue;
+                    _volumeLevel = value;
                     if (_volumeSyncWithOS)
                     {
                         SelectedDevice.AudioEndpointVolume.MasterVolumeLevelScalar = _volumeLevel;
                     }
                     RaisePropertyChanged("VolumeLevel");
-                    RaiseOnVolumeChanged(newValue);
+                    RaiseOnVolumeChanged(value);
                 }
             }
         }
@@ -97,20 +95,17 @@ namespace PhoneBar.GUI.GUIModels
         {
             get
             {
-                bool retVal = _isMute;
                 if (_volumeSyncWithOS)
                 {
-                    retVal = SelectedDevice.AudioEndpointVolume.Mute;
+                    return SelectedDevice.AudioEndpointVolume.Mute;
                 }
-                return retVal;
+                return _isMute;
             }
             set
             {
-
-                bool newValue = value;
-                if (newValue != IsMute)
+                if (value != IsMute)
                 {
-                    _isMute = newValue;
+                    _isMute = value;
                     if (_volumeSyncWithOS)
                     {
                         SelectedDevice.AudioEndpointVolume.Mute = _isMute;

@@ -10,7 +10,7 @@ namespace PhoneBar.GUI.GUIModels
     public class ChangePasswordModel : BaseViewModel
     {
         public event EventHandler OnChangePasswordSuccessfully;
-        protected void RaiseOnChangePasswordsuccessfully()
+        protected void RaiseOnChangePasswordSuccessfully()
         {
             OnChangePasswordSuccessfully?.Invoke(this, EventArgs.Empty);
         }
@@ -148,7 +148,7 @@ namespace PhoneBar.GUI.GUIModels
                 RaiseOnErrorPopup(response.Result.ErrorMessage);
                 return;
             }
-            RaiseOnChangePasswordsuccessfully();
+            RaiseOnChangePasswordSuccessfully();
         }
 
         public ChangePasswordModel()

@@ -119,9 +119,7 @@ namespace PhoneBar.GUI.GUIModels
             }
 
             var json = JsonConvert.SerializeObject(i);
-            var ret = JsonConvert.DeserializeObject<ChatMessageItemViewModel>(json);
-
-            return ret;
+            return JsonConvert.DeserializeObject<ChatMessageItemViewModel>(json);
         }
     }
 }

@@ -234,9 +234,7 @@ namespace PhoneBar.GUI.GUIModels
             }
 
             var json = JsonConvert.SerializeObject(i);
-            var ret = JsonConvert.DeserializeObject<MessageUserViewModel>(json);            
-
-            return ret;
+            return JsonConvert.DeserializeObject<MessageUserViewModel>(json);
         }
     }
 }
