@@ -1,6 +1,6 @@
 namespace PhoneBar.MotionAPI.Response
 {
-    public class ChangePasswordResponse : MotionApiBaseResponseResponse<bool>
+    public class ChangePasswordResponse : MotionApiBaseResponse<bool>
     {
     }
 }

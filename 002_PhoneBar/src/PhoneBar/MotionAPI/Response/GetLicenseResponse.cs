@@ -2,7 +2,7 @@ using PhoneBar.Model;
 
 namespace PhoneBar.MotionAPI.Response
 {
-    public class GetLicenseResponse : MotionApiBaseResponseResponse<License>
+    public class GetLicenseResponse : MotionApiBaseResponse<License>
     {
     }
 }

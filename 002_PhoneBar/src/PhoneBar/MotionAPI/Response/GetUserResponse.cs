@@ -2,7 +2,7 @@ using PhoneBar.Model;
 
 namespace PhoneBar.MotionAPI.Response
 {
-    public class GetUserResponse : MotionApiBaseResponseResponse<User>
+    public class GetUserResponse : MotionApiBaseResponse<User>
     {
     }
 }

@@ -5,9 +5,9 @@ using RestSharp;
 
 namespace PhoneBar.MotionAPI.Response
 {
-    public class MotionApiBaseResponseResponse<T> : BaseResponse
+    public class MotionApiBaseResponse<T> : BaseResponse
     {
-        public MotionApiBaseResponseResponse()
+        public MotionApiBaseResponse()
         {
             Result = new ResponseResult();
         }

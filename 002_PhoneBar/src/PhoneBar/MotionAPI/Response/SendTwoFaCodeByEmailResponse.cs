@@ -5,7 +5,7 @@ using RestSharp;
 
 namespace PhoneBar.MotionAPI.Response
 {
-    public class SendTwoFaCodeByEmailResponse : MotionApiBaseResponseResponse<bool>
+    public class SendTwoFaCodeByEmailResponse : MotionApiBaseResponse<bool>
     {
     }
 }

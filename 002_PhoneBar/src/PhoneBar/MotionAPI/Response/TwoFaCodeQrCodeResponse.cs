@@ -4,7 +4,7 @@ using RestSharp;
 
 namespace PhoneBar.MotionAPI.Response
 {
-public class TwoFaCodeQrCodeResponse : MotionApiBaseResponseResponse<bool>
+public class TwoFaCodeQrCodeResponse : MotionApiBaseResponse<bool>
     {
         public string secret { set; get;}
         public string qrcode { set; get;}

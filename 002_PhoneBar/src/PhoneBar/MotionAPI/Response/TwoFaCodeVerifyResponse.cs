@@ -4,7 +4,7 @@ using RestSharp;
 
 namespace PhoneBar.MotionAPI.Response
 {
-    public class TwoFaCodeVerifyResponse : MotionApiBaseResponseResponse<bool>
+    public class TwoFaCodeVerifyResponse : MotionApiBaseResponse<bool>
     {
         public int id { set; get;}
         public string token { set; get;}

@@ -3,7 +3,7 @@ using System;
 
 namespace PhoneBar.MotionAPI.Response
 {
-    public class WhoAmIResponse : MotionApiBaseResponseResponse<bool>
+    public class WhoAmIResponse : MotionApiBaseResponse<bool>
     {
         public DateTime? lastLoginAt { get; set; }
         public DateTime? lastPauseAt { get; set; }

@@ -1,8 +1,0 @@
-using PhoneBar.Model;
-
-namespace PhoneBar.MotionAPI.Response
-{
-    public class GetSettingsResponse: MotionApiBaseResponseResponse<ServerSettings>
-    {
-    }
-}

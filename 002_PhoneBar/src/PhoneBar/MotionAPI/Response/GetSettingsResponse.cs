@@ -1,0 +1,8 @@
+using PhoneBar.Model;
+
+namespace PhoneBar.MotionAPI.Response
+{
+    public class GetSettingsResponse: MotionApiBaseResponse<ServerSettings>
+    {
+    }
+}
