@@ -30,15 +30,13 @@ namespace PhoneBar.MotionAPI
         protected RestRequest InitRestRequest(Method method, string resource)
         {
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-            RestRequest request = new RestRequest()
+            return new RestRequest()
             {
                 RequestFormat = DataFormat.Json,
                 Timeout = 10000,
                 Method = method,
                 Resource = resource
             };
-
-            return request;
         }
 
         protected RestRequest InitRestJSONRequest(Method method, string resource, object objToSend)

@@ -115,7 +115,7 @@ namespace PhoneBar.MotionAPI
             GetPauses((getPausesResponse) =>
             {
                 App.Logger.Debug($"[{getPausesResponse.StatusCode}] {getPausesResponse.Content}");
-                List<IInfoPauseResponse> html = new List<IInfoPauseResponse>();
+                List<IInfoPauseResponse> pauses = new List<IInfoPauseResponse>();
                 if (getPausesResponse.StatusCode == HttpStatusCode.OK)
                 {
                     try
@@ -124,7 +124,7 @@ namespace PhoneBar.MotionAPI
 
                         foreach (var row in content.rows)
                         {
-                            html.Add(new Pause
+                            pauses.Add(new Pause
                             {
                                 Id = row.id,
                                 Name = row.name
@@ -133,11 +133,11 @@ namespace PhoneBar.MotionAPI
                     }
                     catch (Exception ex)
                     {
-                        callback(html);
+                        callback(pauses);
                         return;
                     }
                 }
-                callback(html);
+                callback(pauses);
             });
         }
 
@@ -699,7 +699,7 @@ namespace PhoneBar.MotionAPI
 
         public async Task<BitmapImage> GetAvatarUserAsync(string userId)
         {
-            var avatar = await Task.Factory.StartNew(() =>
+            return await Task.Factory.StartNew(() =>
             {
                 var img = GetAvatarUser(userId);
                 if (img != null)
@@ -707,8 +707,6 @@ namespace PhoneBar.MotionAPI
 
                 return img;
             });
-
-            return avatar;
         }
 
         public BitmapImage GetAvatarUser(string userId)
@@ -1066,11 +1064,10 @@ namespace PhoneBar.MotionAPI
             IRestResponse response = await _client.ExecuteTaskAsync(request);
             if (response.StatusCode == HttpStatusCode.OK)
             {
-                var result = new GetUserResponse
+                return new GetUserResponse
                 {
                     Data = Newtonsoft.Json.JsonConvert.DeserializeObject<User>(response.Content)
                 };
-                return result;
             }
             return new GetUserResponse
             {
@@ -1138,8 +1135,7 @@ namespace PhoneBar.MotionAPI
             IRestResponse response = await _client.ExecuteTaskAsync(request);
             if (response.StatusCode == HttpStatusCode.OK)
             {
-                var result = Newtonsoft.Json.JsonConvert.DeserializeObject<PostUserLoginResponse>(response.Content);
-                return result;
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<PostUserLoginResponse>(response.Content);
             }
             return new PostUserLoginResponse
             {
@@ -1205,11 +1201,10 @@ namespace PhoneBar.MotionAPI
             IRestResponse response = await _client.ExecuteTaskAsync(request);
             if (response.StatusCode == HttpStatusCode.OK)
             {
-                var result = new SendTwoFaCodeByEmailResponse
+                return new SendTwoFaCodeByEmailResponse
                 {
                     Data = true
                 };
-                return result;
             }
             return new SendTwoFaCodeByEmailResponse
             {
@@ -1224,11 +1219,10 @@ namespace PhoneBar.MotionAPI
             IRestResponse response = await _client.ExecuteTaskAsync(request);
             if (response.StatusCode == HttpStatusCode.OK)
             {
-                var result = new SendTwoFaCodeByEmailResponse
+                return new SendTwoFaCodeByEmailResponse
                 {
                     Data = true
                 };
-                return result;
             }
             return new SendTwoFaCodeByEmailResponse
             {
@@ -1252,8 +1246,7 @@ namespace PhoneBar.MotionAPI
             IRestResponse response = await _client.ExecuteTaskAsync(request);
             if (response.StatusCode == HttpStatusCode.OK)
             {
-                TwoFaCodeVerifyResponse result = Newtonsoft.Json.JsonConvert.DeserializeObject<TwoFaCodeVerifyResponse>(response.Content);
-                return result;
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<TwoFaCodeVerifyResponse>(response.Content);
             }
             return new TwoFaCodeVerifyResponse
             {
@@ -1268,8 +1261,7 @@ namespace PhoneBar.MotionAPI
             IRestResponse response = await _client.ExecuteTaskAsync(request);
             if (response.StatusCode == HttpStatusCode.OK)
             {
-                var result = Newtonsoft.Json.JsonConvert.DeserializeObject<TwoFaCodeQrCodeResponse>(response.Content);
-                return result;
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<TwoFaCodeQrCodeResponse>(response.Content);
             }
             return new TwoFaCodeQrCodeResponse
             {
@@ -1287,8 +1279,7 @@ namespace PhoneBar.MotionAPI
             IRestResponse response = await _client.ExecuteTaskAsync(request);
             if (response.StatusCode == HttpStatusCode.OK)
             {
-                PostCallsResponse result = Newtonsoft.Json.JsonConvert.DeserializeObject<PostCallsResponse>(response.Content);
-                return result;
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<PostCallsResponse>(response.Content);
             }
             return new PostCallsResponse
             {
@@ -1307,8 +1298,7 @@ namespace PhoneBar.MotionAPI
             IRestResponse response = await _client.ExecuteTaskAsync(request);
             if (response.StatusCode == HttpStatusCode.OK)
             {
-                WhoAmIResponse result = Newtonsoft.Json.JsonConvert.DeserializeObject<WhoAmIResponse>(response.Content);
-                return result;
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<WhoAmIResponse>(response.Content);
             }
             return new WhoAmIResponse
             {
@@ -1391,8 +1381,7 @@ namespace PhoneBar.MotionAPI
             RestRequest request = InitRestRequest(Method.GET, "api/networks?nolimit=true" + typesFilter.ToString());
             IRestResponse response = await _client.ExecuteTaskAsync(request);
             if (response.StatusCode == HttpStatusCode.OK) {
-                NetworksResponse result = Newtonsoft.Json.JsonConvert.DeserializeObject<NetworksResponse>(response.Content);
-                return result;
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<NetworksResponse>(response.Content);
             }
             return new NetworksResponse
             {

@@ -51,15 +51,13 @@ namespace PhoneBar.MotionAPI
         private RestRequest InitRestRequest(Method method, string resource)
         {
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-            RestRequest request = new RestRequest()
+            return new RestRequest()
             {
                 RequestFormat = DataFormat.Json,
                 Timeout = 10000,
                 Method = method,
                 Resource = resource,
             };
-
-            return request;
         }
 
         private RestRequest InitRestJSONRequest(Method method, string resource, Object objToSend)

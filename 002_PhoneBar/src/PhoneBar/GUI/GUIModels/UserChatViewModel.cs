@@ -128,8 +128,7 @@ namespace PhoneBar.GUI.GUIModels
         {
             get
             {
-                var unread = this.Messages.Count(e => !e.Read && !e.IsOriginNative);
-                return unread;
+                return this.Messages.Count(e => !e.Read && !e.IsOriginNative);
             }
         }
 
