@@ -54,61 +54,61 @@ namespace PhoneBar.Utils
 
         private object OnWebPauseVideoRecording(dynamic arg)
         {
-            ComponentsHelpers.MessageBroker.Instance.SendMessage("PAUSE_VIDEO_RECORDING");
+            ComponentsHelpers.MessageBroker.Instance.SendMessage(ComponentsHelpers.MessageBrokerMessages.PAUSE_VIDEO_RECORDING);
             return Response.AsJson(new { message = "Pause video accepted" }, HttpStatusCode.OK);
         }
 
         private object OnWebStartVideoRecording(dynamic arg)
         {
-            ComponentsHelpers.MessageBroker.Instance.SendMessage("START_VIDEO_RECORDING");
+            ComponentsHelpers.MessageBroker.Instance.SendMessage(ComponentsHelpers.MessageBrokerMessages.START_VIDEO_RECORDING);
             return Response.AsJson(new { message = "Start video accepted" }, HttpStatusCode.OK);
         }
 
         private object OnWebStopVideoRecording(dynamic arg)
         {
-            ComponentsHelpers.MessageBroker.Instance.SendMessage("STOP_VIDEO_RECORDING");
+            ComponentsHelpers.MessageBroker.Instance.SendMessage(ComponentsHelpers.MessageBrokerMessages.STOP_VIDEO_RECORDING);
             return Response.AsJson(new { message = "Stop video accepted" }, HttpStatusCode.OK);
         }
 
         private object OnWebStartVoiceRecording(dynamic arg)
         {
-            string FsessionRaw = (string)arg.session;
+            string sessionRaw = (string)arg.session;
 
-            if (string.IsNullOrEmpty(FsessionRaw))
+            if (string.IsNullOrEmpty(sessionRaw))
             {
                 return Response.AsJson(new { message = "Missing session parameter" }, HttpStatusCode.BadRequest);
             }
 
-            if (!int.TryParse(FsessionRaw, out var session))
+            if (!int.TryParse(sessionRaw, out var session))
             {
                 return Response.AsJson(new { message = "Session must be a number" }, HttpStatusCode.BadRequest);
             }
 
-            var Fcall = App.TopbarWindow.TopbarModel.Calls.FirstOrDefault(c => c.Session == session);
+            var call = App.TopbarWindow.TopbarModel.Calls.FirstOrDefault(c => c.Session == session);
 
-            if (Fcall == null)
+            if (call == null)
             {
                 return Response.AsJson(new { message = $"Call with session {session} not found" }, HttpStatusCode.BadRequest);
             }
 
-            string Ffilename = (string)Request.Query["filename"];
+            string filename = (string)Request.Query["filename"];
 
-            if (string.IsNullOrEmpty(Ffilename))
+            if (string.IsNullOrEmpty(filename))
             {
-                Ffilename = Guid.NewGuid().ToString("N");
+                filename = Guid.NewGuid().ToString("N");
             }
 
             // add underscores for channel, timestamp and uuid in case webservice
             // consumer sends an actual filename with extension
-            string Fraw_filename = $"{Fcall.UniqueId.Replace('.', '_')}_{DateTime.Now.ToString("yyyyMMddHHmmssfff")}_{Ffilename}";
-            string Fsanitized_filename = Path.GetFileNameWithoutExtension(Fraw_filename);
-            string FextensionFilename = Path.GetExtension(Fraw_filename);
+            string rawFilename = $"{call.UniqueId.Replace('.', '_')}_{DateTime.Now.ToString("yyyyMMddHHmmssfff")}_{filename}";
+            string sanitizedFilename = Path.GetFileNameWithoutExtension(rawFilename);
+            string extensionFilename = Path.GetExtension(rawFilename);
 
             var request = new RecordingStartRequest
             {
-                Channel = Fcall.UniqueId,
-                FilenameWithoutExtension = Fsanitized_filename,
-                ExtensionFilename = string.IsNullOrEmpty(FextensionFilename) ? "wav" : FextensionFilename.Replace(".", ""),
+                Channel = call.UniqueId,
+                FilenameWithoutExtension = sanitizedFilename,
+                ExtensionFilename = string.IsNullOrEmpty(extensionFilename) ? "wav" : extensionFilename.Replace(".", ""),
             };
 
             RecordingStartResponse rpcRecordingStartResponse = App.WebApi.GetRPCVoiceChannelRecordingStart(request, null).Result;
@@ -118,19 +118,19 @@ namespace PhoneBar.Utils
                 return Response.AsJson(new { message = "Failed to start recording" }, HttpStatusCode.BadRequest);
             }
 
-            return Response.AsJson(new { message = "Start audio recording accepted", Fcall.UniqueId, filename = Fraw_filename, mixmonitorid = rpcRecordingStartResponse.mixmonitorid }, HttpStatusCode.OK);
+            return Response.AsJson(new { message = "Start audio recording accepted", call.UniqueId, filename = rawFilename, mixmonitorid = rpcRecordingStartResponse.mixmonitorid }, HttpStatusCode.OK);
         }
 
         private object OnWebStopVoiceRecording(dynamic arg)
         {
-            string FsessionRaw = (string)arg.session;
+            string sessionRaw = (string)arg.session;
 
-            if (string.IsNullOrEmpty(FsessionRaw))
+            if (string.IsNullOrEmpty(sessionRaw))
             {
                 return Response.AsJson(new { message = "Missing session parameter" }, HttpStatusCode.BadRequest);
             }
 
-            if (!int.TryParse(FsessionRaw, out var session))
+            if (!int.TryParse(sessionRaw, out var session))
             {
                 return Response.AsJson(new { message = "Session must be a number" }, HttpStatusCode.BadRequest);
             }
@@ -142,25 +142,25 @@ namespace PhoneBar.Utils
                 return Response.AsJson(new { message = "Missing filename parameter" }, HttpStatusCode.BadRequest);
             }
 
-            string mixMoniterId = (string)Request.Query["mixmonitorid"];
+            string mixMonitorId = (string)Request.Query["mixmonitorid"];
 
-            if (string.IsNullOrEmpty(mixMoniterId))
+            if (string.IsNullOrEmpty(mixMonitorId))
             {
                 return Response.AsJson(new { message = "Missing mixmonitorid parameter" }, HttpStatusCode.BadRequest);
             }
 
-            var Fcall = App.TopbarWindow.TopbarModel.Calls.FirstOrDefault(c => c.Session == session);
+            var call = App.TopbarWindow.TopbarModel.Calls.FirstOrDefault(c => c.Session == session);
 
-            if (Fcall == null)
+            if (call == null)
             {
                 return Response.AsJson(new { message = $"Call with session {session} not found" }, HttpStatusCode.BadRequest);
             }
 
             var request = new RecordingStopRequest
             {
-                Channel = Fcall.UniqueId,
+                Channel = call.UniqueId,
                 FilenameWithoutExtension = Path.GetFileNameWithoutExtension(filename),
-                MixMonitorId = mixMoniterId,
+                MixMonitorId = mixMonitorId,
             };
 
             BaseResponse rpcRecordingStopResponse = App.WebApi.GetRPCVoiceChannelRecordingStop(request, null).Result;
@@ -170,7 +170,7 @@ namespace PhoneBar.Utils
                 return Response.AsJson(new { message = "Failed to stop recording" }, HttpStatusCode.BadRequest);
             }
 
-            return Response.AsJson(new { message = "Stop audio recording accepted", Fcall.UniqueId, filename, mixmonitorid = mixMoniterId }, HttpStatusCode.OK);
+            return Response.AsJson(new { message = "Stop audio recording accepted", call.UniqueId, filename, mixmonitorid = mixMonitorId }, HttpStatusCode.OK);
         }
 
         private object OnHello(dynamic arg)
@@ -191,8 +191,7 @@ namespace PhoneBar.Utils
             {
                 IStateMachine session;
 
-                var x = CCallManager.Instance;
-                if (x.CallList.Count == 0)
+                if (CCallManager.Instance.CallList.Count == 0)
                 {
                     return Response.AsJson(new
                     {
@@ -305,8 +304,7 @@ namespace PhoneBar.Utils
         {
             try
             {
-                var x = CCallManager.Instance;
-                if (x.CallList.Count == 0)
+                if (CCallManager.Instance.CallList.Count == 0)
                 {
                     return Response.AsJson(new
                     {
@@ -431,8 +429,7 @@ namespace PhoneBar.Utils
             try
             {
                 
-                var x = CCallManager.Instance;
-                if (x.CallList.Count == 0)
+                if (CCallManager.Instance.CallList.Count == 0)
                 {
                     return Response.AsJson(new
                     {
@@ -508,8 +505,7 @@ namespace PhoneBar.Utils
         {
             try
             {
-                var x = CCallManager.Instance;
-                if (x.CallList.Count == 0)
+                if (CCallManager.Instance.CallList.Count == 0)
                 {
                     return Response.AsJson(new
                     {
@@ -517,7 +513,7 @@ namespace PhoneBar.Utils
                     }, HttpStatusCode.OK);
                 }
 
-                if (x.CallList.Count == 1)
+                if (CCallManager.Instance.CallList.Count == 1)
                 {
                     return Response.AsJson(new
                     {
@@ -565,8 +561,7 @@ namespace PhoneBar.Utils
         {
             try
             {
-                var x = CCallManager.Instance;
-                if (x.CallList.Count == 0)
+                if (CCallManager.Instance.CallList.Count == 0)
                 {
                     return Response.AsJson(new
                     {
@@ -664,8 +659,7 @@ namespace PhoneBar.Utils
         {
             try
             {
-                var x = CCallManager.Instance;
-                if (x.CallList.Count == 0)
+                if (CCallManager.Instance.CallList.Count == 0)
                 {
                     return Response.AsJson(new
                     {
@@ -767,8 +761,7 @@ namespace PhoneBar.Utils
                 }
                 digit = Regex.Replace(digit, @"\s+", "");
 
-                var x = CCallManager.Instance;
-                if (x.CallList.Count == 0)
+                if (CCallManager.Instance.CallList.Count == 0)
                 {
                     return Response.AsJson(new
                     {
