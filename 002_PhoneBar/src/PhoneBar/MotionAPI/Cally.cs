@@ -64,15 +64,15 @@ namespace PhoneBar.MotionAPI
         {
             IWebApi webAPI = null;
             MotionVersionResponse response = await GetMotionVersionAsync(baseUrl);
-            switch (response.phonebar)
+            switch ((MotionVersionEnum)response.phonebar)
             {
-                case 0:
+                case MotionVersionEnum.Shuttle:
                     webAPI = new WebApiShuttle(baseUrl, "YOUR_SHUTTLE_USERNAME", "YOUR_SHUTTLE_PASSWORD");
                     break;
-                case 1://Motion
+                case MotionVersionEnum.MotionV1:
                     webAPI = new WebApiMotionV1(baseUrl, username, password);
                     break;
-                case 2://MotionAlive
+                case MotionVersionEnum.MotionV2://MotionAlive
                     webAPI = new WebApiMotionV2(baseUrl, username, password, response.current);
                     break;
             }
