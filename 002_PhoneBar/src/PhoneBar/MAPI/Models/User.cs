@@ -60,7 +60,7 @@ namespace PhoneBar.MAPI.Models
                 return null;
             }
 
-            var ret = new User()
+            return new User()
             {
                 id = i.id,
                 name = i.name,
@@ -101,8 +101,6 @@ namespace PhoneBar.MAPI.Models
                 transport = i.transport,
                 allowmessenger = i.allowmessenger
             };
-
-            return ret;
         }
     }
 }

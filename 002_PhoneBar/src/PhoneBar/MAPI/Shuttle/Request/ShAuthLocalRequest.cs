@@ -18,13 +18,11 @@ namespace PhoneBar.MAPI.Shuttle.Request
                 return null;
             }
 
-            var ret = new ShAuthLocalRequest()
+            return new ShAuthLocalRequest()
             {
                 Username = i.Username,
                 Password = i.Password
             };
-
-            return ret;
         }
     }
 }

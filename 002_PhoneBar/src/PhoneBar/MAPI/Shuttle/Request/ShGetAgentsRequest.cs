@@ -17,9 +17,7 @@ namespace PhoneBar.MAPI.Shuttle.Request
                 return null;
             }
 
-            var ret = new ShGetAgentsRequest();
-
-            return ret;
+            return new ShGetAgentsRequest();
         }                
     }
 }

@@ -23,13 +23,11 @@ namespace PhoneBar.MAPI.Shuttle.Request
                 return null;
             }
 
-            var ret = new ShGetUsersRequest()
+            return new ShGetUsersRequest()
             {
                 Id = i.Id,
                 Role = i.Role
             };
-
-            return ret;
         }
     }
 }

@@ -11,9 +11,7 @@ namespace PhoneBar.MAPI.Shuttle.Request
                 return null;
             }
 
-            var ret = new ShLoginRequest();
-
-            return ret;
+            return new ShLoginRequest();
         }
     }
 }

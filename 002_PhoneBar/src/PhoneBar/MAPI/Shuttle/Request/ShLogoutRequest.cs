@@ -15,12 +15,10 @@ namespace PhoneBar.MAPI.Shuttle.Request
                 return null;
             }
 
-            var ret = new ShLogoutRequest()
+            return new ShLogoutRequest()
             {
                 IdUser = i.IdUser
             };
-
-            return ret;
         }
     }
 }

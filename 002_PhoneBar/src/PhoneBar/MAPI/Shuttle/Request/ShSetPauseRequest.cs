@@ -19,13 +19,11 @@ namespace PhoneBar.MAPI.Shuttle.Request
                 return null;
             }
 
-            var ret = new ShSetPauseRequest()
+            return new ShSetPauseRequest()
             {
                 Id = i.Id,
                 Type = i.Type
             };
-
-            return ret;
         }
     }
 }

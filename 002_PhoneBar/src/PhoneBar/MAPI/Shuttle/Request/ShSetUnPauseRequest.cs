@@ -15,12 +15,10 @@ namespace PhoneBar.MAPI.Shuttle.Request
                 return null;
             }
 
-            var ret = new ShSetUnPauseRequest()
+            return new ShSetUnPauseRequest()
             {
                 Id = i.Id
             };
-
-            return ret;
         }
     }
 }
