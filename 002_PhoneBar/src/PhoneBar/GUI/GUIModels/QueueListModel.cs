@@ -30,10 +30,10 @@ namespace PhoneBar.GUI.GUIModels
 
         public event EventHandler<string> OnTransferCall;
 
-        protected void RaiseOnTransferCall(string numberOrNameToTransfert)
+        protected void RaiseOnTransferCall(string numberOrNameToTransfer)
         {
             if (OnTransferCall != null)
-                OnTransferCall(this, numberOrNameToTransfert);
+                OnTransferCall(this, numberOrNameToTransfer);
         }
 
         public QueueStatusFilterModel QueueFilter { get; set; }
@@ -83,8 +83,8 @@ namespace PhoneBar.GUI.GUIModels
 
         private void OnDoTransferCall(object sender, QueueModel e)
         {
-            string numberOrNameToTransfert = EXTENSION_NAME + e.Name;
-            RaiseOnTransferCall(numberOrNameToTransfert);
+            string numberOrNameToTransfer = EXTENSION_NAME + e.Name;
+            RaiseOnTransferCall(numberOrNameToTransfer);
         }
 
         private void OnDoCallInternal(object sender, QueueModel e)
