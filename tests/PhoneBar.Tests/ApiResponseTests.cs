@@ -18,6 +18,7 @@ namespace PhoneBar.Tests
         {
             Assert.Equal("https://motion.example/", UriHelper.SafeGetUrl("http://motion.example//"));
             Assert.Equal("http://motion.example/", UriHelper.SafeGetUrl("motion.example", "http"));
+            Assert.Equal("https://motion.example:8443/", UriHelper.SafeGetUrl("motion.example:8443"));
         }
 
         [Fact]
@@ -46,6 +47,27 @@ namespace PhoneBar.Tests
             ResponseResult result = ResponseResult.ReturnError(proxyPage);
             Assert.False(result.IsSuccessful());
             Assert.Equal("BadGateway", result.ErrorMessage);
+        }
+
+        [Fact]
+        public void JsonRequestKeepsItsAcceptHeader()
+        {
+            RestRequest request = new JsonRequestApi().Build(new { userId = 7 });
+
+            Assert.Contains(request.Parameters, p => p.Type == ParameterType.HttpHeader && p.Name == "Accept" && (string)p.Value == "application/json");
+            Assert.Contains(request.Parameters, p => p.Type == ParameterType.RequestBody && (string)p.Value == "{\"userId\":7}");
+        }
+
+        private class JsonRequestApi : BaseWebApi
+        {
+            public JsonRequestApi() : base("motion.example", "agent", "secret")
+            {
+            }
+
+            public RestRequest Build(object objToSend)
+            {
+                return InitRestJSONRequest(Method.POST, "api/webbar/calls", objToSend);
+            }
         }
 
         [Fact]

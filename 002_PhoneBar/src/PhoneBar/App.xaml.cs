@@ -34,6 +34,11 @@ namespace PhoneBar
             string password = ConfigurationManager.AppSettings["Password"];
 
             WebApi = await Cally.Instance.GetWebApiAsync(url, username, password);
+            if (WebApi == null)
+            {
+                Fail(ResponseResult.ReturnError("Motion server version not available"));
+                return;
+            }
             AuthenticationResponse authentication = await WebApi.AuthenticateAsync(username, password);
             if (!authentication.Result.IsSuccessful())
             {

@@ -76,8 +76,11 @@ namespace PhoneBar.Helpers
             }
 
             var domain = "localhost";
-            int port = 9888;
-            int.TryParse(userlogged.phoneBarRemoteControlPort, out port);
+            int port;
+            if (!int.TryParse(userlogged.phoneBarRemoteControlPort, out port))
+            {
+                port = 9888;
+            }
 
             try
             {

@@ -43,8 +43,8 @@ namespace PhoneBar.MotionAPI
         {
             RestRequest request = this.InitRestRequest( method, resource);
             string jsonToSend = Newtonsoft.Json.JsonConvert.SerializeObject(objToSend);
-            request.AddHeader("Accept", "application/json");
             request.Parameters.Clear();
+            request.AddHeader("Accept", "application/json");
             request.AddParameter("application/json", jsonToSend, ParameterType.RequestBody);
             return request;
         }

@@ -64,6 +64,10 @@ namespace PhoneBar.MotionAPI
         {
             IWebApi webAPI = null;
             MotionVersionResponse response = await GetMotionVersionAsync(baseUrl);
+            if (!response.Result.IsSuccessful())
+            {
+                return null;
+            }
             switch ((MotionVersionEnum)response.phonebar)
             {
                 case MotionVersionEnum.Shuttle:

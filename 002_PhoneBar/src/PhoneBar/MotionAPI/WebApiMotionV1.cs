@@ -95,8 +95,9 @@ namespace PhoneBar.MotionAPI
                             pauses.Add(pause);
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        App.Logger.Error(ex);
                         callback(pauses);
                         return;
                     }

@@ -84,8 +84,8 @@ namespace PhoneBar.MotionAPI
         {
             RestRequest request = InitRestRequest(method, resource);
             string json = Newtonsoft.Json.JsonConvert.SerializeObject(objToSend);
-            request.AddHeader("Accept", "application/json");
             request.Parameters.Clear();
+            request.AddHeader("Accept", "application/json");
             request.AddParameter("application/json", json, ParameterType.RequestBody);
             return request;
         }
@@ -133,6 +133,7 @@ namespace PhoneBar.MotionAPI
                     }
                     catch (Exception ex)
                     {
+                        App.Logger.Error(ex);
                         callback(pauses);
                         return;
                     }
@@ -955,7 +956,7 @@ namespace PhoneBar.MotionAPI
             else
             {
                 var error = $"{response.ErrorMessage} {response.StatusCode}";
-                Error err = new Error();
+                Error err = new Error { message = error };
                 if (!string.IsNullOrEmpty(response.Content))
                 {
                     try
@@ -1097,7 +1098,7 @@ namespace PhoneBar.MotionAPI
                 else
                 {
                     var error = $"{response.ErrorMessage} {response.StatusCode}";
-                    Error err = new Error();
+                    Error err = new Error { message = error };
                     if (!string.IsNullOrEmpty(response.Content))
                     {
                         try
@@ -1327,7 +1328,7 @@ namespace PhoneBar.MotionAPI
             else
             {
                 var error = $"{response.ErrorMessage} {response.StatusCode}";
-                Error err = new Error();
+                Error err = new Error { message = error };
                 if (!string.IsNullOrEmpty(response.Content))
                 {
                     try

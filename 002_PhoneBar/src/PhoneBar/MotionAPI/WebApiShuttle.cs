@@ -65,8 +65,8 @@ namespace PhoneBar.MotionAPI
             RestRequest request = InitRestRequest(method, resource);
 
             string jsonStringRequest = JsonConvert.SerializeObject(objToSend);
-            request.AddHeader("Accept", "application/json");
             request.Parameters.Clear();
+            request.AddHeader("Accept", "application/json");
             request.AddParameter("application/json", jsonStringRequest, ParameterType.RequestBody);
 
             return request;
@@ -679,7 +679,14 @@ namespace PhoneBar.MotionAPI
             App.Logger.Debug("response logout:" + response.StatusCode + " " + response.Content);
             if (!new[] { HttpStatusCode.OK }.Contains(response.StatusCode))
             {
-                var responseData = JsonConvert.DeserializeObject<Response.Models.Shuttle.MessageResponse>(response.Content ?? string.Empty);                
+                Response.Models.Shuttle.MessageResponse responseData = null;
+                try
+                {
+                    responseData = JsonConvert.DeserializeObject<Response.Models.Shuttle.MessageResponse>(response.Content ?? string.Empty);
+                }
+                catch (JsonException)
+                {
+                }
                 var message = responseData?.message != null
                     ? string.Format("{0} {1} {2}", responseData.message.code, responseData.message.title, responseData.message.message)
                     : string.Format("{0} {1}", response.ErrorMessage, response.StatusCode);

@@ -36,7 +36,7 @@ namespace PhoneBar.SocketIOManager
 
         public Quobject.SocketIoClientDotNet.Client.Socket Socket { get; set; }
 
-        public SocketStatusEnum Status { get; private set; }
+        public SocketStatusEnum Status { get; private set; } = SocketStatusEnum.Disconnected;
 
 
         public SocketIOManagerV1(string Domain, string UserId, string Token, string UserName)
@@ -120,6 +120,8 @@ namespace PhoneBar.SocketIOManager
         void OnSocketConnect(bool online)
         {
             App.Logger.Debug(string.Format("[SOCKET] Socket is connected: {0}", online));
+
+            this.Status = online ? SocketStatusEnum.Connected : SocketStatusEnum.Disconnected;
 
             if (this.SocketOnlineChanged != null)
             {

@@ -32,7 +32,7 @@ namespace PhoneBar.SocketIOManager
 
         public Quobject.SocketIoClientDotNet.Client.Socket Socket { get; set; }
 
-        public SocketStatusEnum Status { get; private set; }
+        public SocketStatusEnum Status { get; private set; } = SocketStatusEnum.Disconnected;
 
         public SocketIOManagerV2(string Domain, string UserId, string Token, string UserName)
         {
@@ -83,6 +83,7 @@ namespace PhoneBar.SocketIOManager
         void OnSocketConnect(bool online)
         {
             App.Logger.Debug(string.Format("[SOCKET] Socket is connected: {0}", online));
+            Status = online ? SocketStatusEnum.Connected : SocketStatusEnum.Disconnected;
             SocketOnlineChanged?.Invoke(this, online);
         }
     }

@@ -10,7 +10,7 @@ namespace PhoneBar.Utils
             host = host.TrimEnd('/');
             Regex regex = new Regex(@"(http|https)://");
             host = regex.Replace(host, string.Empty);
-            return new UriBuilder(schema, host).ToString();
+            return new Uri(schema + "://" + host + "/").ToString();
         }
     }
 }

@@ -719,7 +719,7 @@ namespace PhoneBar.Utils
                 }
 
                 var sessionActive = session.StateId == EStateId.EC_Active ? session : partnerSession;
-                var sessionHold = session.StateId == EStateId.EC_LocalHeld ? session : partnerSession;
+                var sessionHold = sessionActive == session ? partnerSession : session;
 
                 Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {

@@ -158,6 +158,7 @@ namespace PhoneBar.GUI.GUIModels
                         defaultPlayBackDevice = selectedByConfig;
                     }
                 }
+                Dispose();
                 SelectedDevice = defaultPlayBackDevice;
                 if(volumeDefault == -1)
                 {
@@ -178,8 +179,12 @@ namespace PhoneBar.GUI.GUIModels
         private void AudioEndpointVolume_OnVolumeNotification(AudioVolumeNotificationData data)
         {
             App.Logger.Debug("started! data:" + data.MasterVolume.ToString() + " " + data.Guid.ToString());
-            if (VolumeLevel != data.MasterVolume)
+            if (_volumeLevel != data.MasterVolume)
             {
+                if (_volumeSyncWithOS)
+                {
+                    _volumeLevel = data.MasterVolume;
+                }
                 RaiseOnVolumeChanged(data.MasterVolume);
             }            
             RaisePropertyChanged("IsMute");
