@@ -66,6 +66,7 @@ namespace PhoneBar.MotionAPI
             MotionVersionResponse response = await GetMotionVersionAsync(baseUrl);
             if (!response.Result.IsSuccessful())
             {
+                App.Logger.Error(response.Result.ErrorMessage);
                 return null;
             }
             switch ((MotionVersionEnum)response.phonebar)
